@@ -36,9 +36,8 @@ namespace wTerm {
                 this.settings.PSpath = this.PS_RDS.FileName;
                 if (this.saperateLogsToolStripMenuItem.Checked)
                 {
-                    // TrimEnd removes any trailing run of '.', 't' and 'x' characters, not just
-                    // the ".txt" suffix. The timestamp is added to whatever is left.
-                    str = this.PS_RDS.FileName.TrimEnd(new char[] { '.', 't', 'x', 't' }) + now.ToString(this.SaveTimeFormat) + ".txt";
+                    // Only the ".txt" extension is cut; the timestamp goes before it.
+                    str = WithoutTxt(this.PS_RDS.FileName) + now.ToString(this.SaveTimeFormat) + ".txt";
                 }
                 else
                 {
@@ -58,7 +57,7 @@ namespace wTerm {
             }
             else if (this.saperateLogsToolStripMenuItem.Checked)
             {
-                str = this.settings.PSpath.TrimEnd(new char[] { '.', 't', 'x', 't' }) + now.ToString(this.SaveTimeFormat) + ".txt";
+                str = WithoutTxt(this.settings.PSpath) + now.ToString(this.SaveTimeFormat) + ".txt";
             }
             else
             {
@@ -276,7 +275,7 @@ namespace wTerm {
                 this.settings.RTpath = this.RT_RDS.FileName;
                 if (this.saperateLogsToolStripMenuItem.Checked)
                 {
-                    str = this.RT_RDS.FileName.TrimEnd(new char[] { '.', 't', 'x', 't' }) + now.ToString(this.SaveTimeFormat) + ".txt";
+                    str = WithoutTxt(this.RT_RDS.FileName) + now.ToString(this.SaveTimeFormat) + ".txt";
                 }
                 else
                 {
@@ -296,7 +295,7 @@ namespace wTerm {
             }
             else if (this.saperateLogsToolStripMenuItem.Checked)
             {
-                str = this.settings.RTpath.TrimEnd(new char[] { '.', 't', 'x', 't' }) + now.ToString(this.SaveTimeFormat) + ".txt";
+                str = WithoutTxt(this.settings.RTpath) + now.ToString(this.SaveTimeFormat) + ".txt";
             }
             else
             {
@@ -368,9 +367,9 @@ namespace wTerm {
 				if (this.Run == 1) {
 					this.RadiotextAB_label.Text = "B";
 				}
-                // A message counts as complete when segment 14 (offset 56) arrives or any of the
+                // A message counts as complete when segment 15 (offset 60) arrives or any of the
                 // four new bytes is a carriage return.
-                if (((((upperBits == 56) || (this.RDS_data[4] == 13)) || ((this.RDS_data[5] == 13) || (this.RDS_data[6] == 13))) || (this.RDS_data[7] == 13)) && (this.RadioText_temp.ToString() != string.Empty))
+                if (((((upperBits == 60) || (this.RDS_data[4] == 13)) || ((this.RDS_data[5] == 13) || (this.RDS_data[6] == 13))) || (this.RDS_data[7] == 13)) && (this.RadioText_temp.ToString() != string.Empty))
                 {
                     builderB.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n' }));
                     str2 = builderB.ToString();
@@ -395,7 +394,7 @@ namespace wTerm {
 				if (this.Run == 1){
 					this.RadiotextAB_label.Text = "A";
 				}
-                if ((((upperBits == 56) || (this.RDS_data[4] == 13)) || (this.RDS_data[5] == 13)) || ((this.RDS_data[6] == 13) || (this.RDS_data[7] == 13)))
+                if ((((upperBits == 60) || (this.RDS_data[4] == 13)) || (this.RDS_data[5] == 13)) || ((this.RDS_data[6] == 13) || (this.RDS_data[7] == 13)))
                 {
                     if (this.RadioText_temp.ToString() != string.Empty)
                     {
@@ -1234,7 +1233,7 @@ namespace wTerm {
 		
 		#region RDS Group 4A
         /// <summary>
-        /// Decodes one group 4A: UTC hour and minute adjusted by the local offset in whole hours,
+        /// Decodes one group 4A: UTC hour and minute adjusted by the local offset in half hours,
         /// and the Modified Julian Day turned into a month/day/year date.
         /// </summary>
         private void Group4A() {
@@ -1249,12 +1248,12 @@ namespace wTerm {
             num7 = num7 << 15;
             num6 = num6 | num7;
             num6 = num6 & 262143;
-            // Block D bits 4..0 give the offset in half hours, and bit 5 is its sign. Dividing by
-            // 2 drops any half hour. For example, code 11 becomes 5 hours.
+            // Block D bits 4..0 give the offset in half hours, and bit 5 is its sign. num7 is its
+            // whole hours, as shown, and num8 its size in minutes. For example, code 11 is 5:30.
             num5 = this.RDS_data[7];
             num5 = (byte)(num5 & 31);
             num7 = num5 / 2;
-            int num8 = num7;
+            int num8 = num5 * 30;
             bool flag = false;
             if ((this.RDS_data[7] & 32) > 0) {
                 num7 = num7 * -1;
@@ -1274,29 +1273,30 @@ namespace wTerm {
             num3 = (byte)(num3 << 4);
             num3 = (byte)(num3 | num5);
             num3 = (byte)(num3 & 31);
-            int num9 = num3;
-            // With a negative offset larger than the UTC hour, the hour is moved into the previous
+            // num9 is the time of day in minutes, UTC and then local.
+            int num9 = (num3 * 60) + num4;
+            // With a negative offset larger than the UTC time, the time is moved into the previous
             // day and the day number is decremented.
             if (flag) {
                 if ((num9 >= 0) && (num9 < num8)) {
-                    num9 = num9 | 24;
+                    num9 = num9 + 1440;
                     num6 = num6 - 1;
                 }
-                num9 += num7;
+                num9 -= num8;
             }
             else {
-                num9 += num7;
+                num9 += num8;
             }
-            // An hour pushed past 23 wraps and advances the day number, so the date follows the
+            // A time pushed past 23:59 wraps and advances the day number, so the date follows the
             // local time.
-            if (num9 >= 24) {
-                num9 -= 24;
+            if (num9 >= 1440) {
+                num9 -= 1440;
                 num6++;
             }
             if (this.Run == 1) {
                 // The hour is not zero-padded. The offset is shown in brackets, for example
                 // "(-05)".
-                this.TIME.Text = num9 + ":" + num4.ToString("00");
+                this.TIME.Text = (num9 / 60) + ":" + (num9 % 60).ToString("00");
                 Label time = this.TIME;
                 time.Text = time.Text + "  (" + num7.ToString("00") + ")";
             }
