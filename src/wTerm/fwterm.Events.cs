@@ -348,13 +348,15 @@ namespace wTerm {
 
         #region Displays
         /// <summary>
-        /// Adds a line at the bottom of a box and keeps the last 20.
+        /// Adds a line at the bottom of a box, keeps the last 20 and scrolls to the newest.
         /// </summary>
         private void AddLine(RichTextBox box, string line)
         {
             string[] lines = (box.Text + line).Split('\n');
             int first = Math.Max(0, lines.Length - 20);
             box.Text = string.Join("\n", lines, first, lines.Length - first) + "\n";
+            box.SelectionStart = box.Text.Length;
+            box.ScrollToCaret();
         }
 
         private void tmrRdsSync_Tick(object sender, EventArgs e)
