@@ -176,6 +176,12 @@ namespace wTerm {
             this.serialPort1.ReadTimeout = 500;
             this.serialPort1.Open();
             this.btnConnect.Text = "DISCONNECT";
+            // The read loop of a previous connection ends within its read timeout.
+            while (this.backgroundWorker1.IsBusy)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
             this.backgroundWorker1.RunWorkerAsync(this.serialPort1);
         }
 
