@@ -371,7 +371,7 @@ namespace wTerm {
                 // four new bytes is a carriage return.
                 if (((((upperBits == 60) || (this.RDS_data[4] == 13)) || ((this.RDS_data[5] == 13) || (this.RDS_data[6] == 13))) || (this.RDS_data[7] == 13)) && (this.RadioText_temp.ToString() != string.Empty))
                 {
-                    builderB.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n' }));
+                    builderB.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n', '\0' }));
                     str2 = builderB.ToString();
                     // Nothing is logged while the first character of RT_temp is a space.
                     if (this.RT_Log_Enabled && (this.RT_temp[0] != 0x20)) {
@@ -398,7 +398,7 @@ namespace wTerm {
                 {
                     if (this.RadioText_temp.ToString() != string.Empty)
                     {
-                        builderA.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n' }));
+                        builderA.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n', '\0' }));
                         str3 = builderA.ToString();
                         if (this.RT_Log_Enabled && (this.RT_temp[0] != 0x20))
                         {
