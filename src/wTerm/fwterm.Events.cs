@@ -116,7 +116,7 @@ namespace wTerm {
             {
                 this.serialPort1.Close();
             }
-            this.settings.Save();
+            this.SaveSettings();
         }
         #endregion
 
@@ -590,6 +590,19 @@ namespace wTerm {
         #region Menus
         private void saveSettingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            this.SaveSettings();
+        }
+
+        /// <summary>
+        /// Saves the settings. Mono writes a setting still at its default as an empty value, which
+        /// comes back as "" (BaudRate) or fails (the flags), so each is set to itself first.
+        /// </summary>
+        private void SaveSettings()
+        {
+            foreach (System.Configuration.SettingsProperty property in this.settings.Properties)
+            {
+                this.settings[property.Name] = this.settings[property.Name];
+            }
             this.settings.Save();
         }
 

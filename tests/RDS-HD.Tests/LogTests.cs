@@ -135,9 +135,18 @@ namespace RDS_HD.Tests
         }
 
         [Fact]
-        public void SavedSettingsComeBackInANewWindow()
+        public void SavedSettingsComeBackAfterARestart()
         {
-            using (Window w = new Window())
+            // A first start: no saved settings yet.
+            foreach (string config in Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", SearchOption.AllDirectories))
+            {
+                if (config.Contains("RDS-HD.Tests"))
+                {
+                    File.Delete(config);
+                }
+            }
+            Window.Settings.Reload();
+            using (Window w = new Window(false))
             {
                 w.Control<ToolStripMenuItem>("rDSEuropeToolStripMenuItem").PerformClick();
                 w.Control<ToolStripMenuItem>("saperateLogsToolStripMenuItem").PerformClick();
@@ -150,6 +159,8 @@ namespace RDS_HD.Tests
                 Assert.True(w.Control<ToolStripMenuItem>("rDSEuropeToolStripMenuItem").Checked);
                 Assert.False(w.Control<ToolStripMenuItem>("rBDSNorthAmericaToolStripMenuItem").Checked);
                 Assert.True(w.Control<ToolStripMenuItem>("saperateLogsToolStripMenuItem").Checked);
+                Assert.Equal("115200", Window.Settings["BaudRate"]);
+                Assert.False((bool)Window.Settings["LogPS"]);
             }
         }
     }
