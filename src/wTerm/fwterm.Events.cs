@@ -5,6 +5,7 @@ namespace wTerm {
     using System.Globalization;
     using System.IO;
     using System.IO.Ports;
+    using System.Linq;
     using System.Text;
     using System.Windows.Forms;
 
@@ -129,7 +130,7 @@ namespace wTerm {
                 MessageBox.Show("No device found.", "Select Device");
                 return;
             }
-            Array.Sort(ports);
+            ports = ports.OrderBy(new PortNumberParser().ParsePortNumber).ThenBy(PassThrough).ToArray();
             using (Form dialog = new Form())
             {
                 ListBox list = new ListBox();
@@ -305,7 +306,7 @@ namespace wTerm {
         }
 
         /// <summary>
-        /// Takes one HD line, FIELD=text: shows it on the HD Info tab and logs a changed value.
+        /// Takes one HD line, FIELD=text: shows it on the HD Info tab and logs a value not yet logged.
         /// </summary>
         private void ShowReceivedHD(string value)
         {
@@ -332,9 +333,9 @@ namespace wTerm {
             {
                 return;
             }
-            this.HD_last[field] = text;
             if (this.HD_Log_Enabled)
             {
+                this.HD_last[field] = text;
                 if (this.HD_Log_File_Name_Changed)
                 {
                     this.settings.HDpath = this.HD_RDS.FileName;

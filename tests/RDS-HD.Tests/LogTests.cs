@@ -48,11 +48,13 @@ namespace RDS_HD.Tests
                 string ps = this.Start(w, "PS", "ps.txt");
                 string rt = this.Start(w, "RT", "rt.txt");
                 string raw = this.Start(w, "Raw", "raw.txt");
+                w.Call("ShowReceivedHD", "HDTITLE=Blue Train");
                 string hd = this.Start(w, "HD", "hd.txt");
                 Assert.Equal("STOP LOG", w.Text("btnLogPS"));
                 Assert.Equal(1, ((PictureBoxLED16x16.IBitmapLED)w["PS_LED"]).LedState);
                 w.PS("WAAA FM ");
                 w.RT("Hello");
+                w.Call("ShowReceivedHD", "HDTITLE=Blue Train");
                 w.Call("ShowReceivedHD", "HDTITLE=Blue Train");
                 w.Control<Button>("btnLogPS").PerformClick();
                 Assert.Equal("START LOG", w.Text("btnLogPS"));
