@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.Management;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using PictureBoxLED16x16;
 
@@ -146,8 +145,7 @@ namespace My.Resources
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(ResourceManager.GetObject("leds", resourceCulture));
-                return (Bitmap)objectValue;
+                return (Bitmap)ResourceManager.GetObject("leds", resourceCulture);
             }
         }
 
@@ -155,8 +153,7 @@ namespace My.Resources
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(ResourceManager.GetObject("save", resourceCulture));
-                return (Bitmap)objectValue;
+                return (Bitmap)ResourceManager.GetObject("save", resourceCulture);
             }
         }
     }
