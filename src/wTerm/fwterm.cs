@@ -22,9 +22,9 @@ namespace wTerm {
         /// </summary>
         private void Group0A()
         {
-            int num;
-            string str;
-            byte num2 = this.RDS_data[3];
+            int code;
+            string path;
+            byte segment = this.RDS_data[3];
             DateTime now = DateTime.Now;
 			StreamWriter logFile;
             StringBuilder builder = new StringBuilder();
@@ -37,53 +37,53 @@ namespace wTerm {
                 if (this.saperateLogsToolStripMenuItem.Checked)
                 {
                     // Only the ".txt" extension is cut; the timestamp goes before it.
-                    str = WithoutTxt(this.PS_RDS.FileName) + now.ToString(this.SaveTimeFormat) + ".txt";
+                    path = WithoutTxt(this.PS_RDS.FileName) + now.ToString(this.SaveTimeFormat) + ".txt";
                 }
                 else
                 {
-                    str = this.PS_RDS.FileName;
+                    path = this.PS_RDS.FileName;
                 }
             }
             else if (this.settings.PSpath.Length == 0)
             {
                 if (this.saperateLogsToolStripMenuItem.Checked)
                 {
-                    str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS" + now.ToString(this.SaveTimeFormat) + ".txt";
+                    path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS" + now.ToString(this.SaveTimeFormat) + ".txt";
                 }
                 else
                 {
-                    str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS.txt";
+                    path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS.txt";
                 }
             }
             else if (this.saperateLogsToolStripMenuItem.Checked)
             {
-                str = WithoutTxt(this.settings.PSpath) + now.ToString(this.SaveTimeFormat) + ".txt";
+                path = WithoutTxt(this.settings.PSpath) + now.ToString(this.SaveTimeFormat) + ".txt";
             }
             else
             {
-                str = this.settings.PSpath;
+                path = this.settings.PSpath;
             }
 
             if (this.PS_Log_Enabled)
             {
                 // A bare file name gives an empty directory, which does not exist, so it also
                 // falls back to the Desktop.
-                if (!Directory.Exists(Path.GetDirectoryName(str)))
+                if (!Directory.Exists(Path.GetDirectoryName(path)))
                 {
                     if (this.saperateLogsToolStripMenuItem.Checked)
                     {
-                        str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS" + now.ToString(this.SaveTimeFormat) + ".txt";
+                        path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS" + now.ToString(this.SaveTimeFormat) + ".txt";
                     }
                     else
                     {
-                        str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS.txt";
+                        path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\PS.txt";
                     }
                 }
                 // The header line is written only when the file is first created. Later writes
                 // append to it.
-                if (!File.Exists(str))
+                if (!File.Exists(path))
                 {
-                    using (logFile = File.CreateText(str))
+                    using (logFile = File.CreateText(path))
                     {
                         logFile.WriteLine("DATE, TIME, PS");
                     }
@@ -92,42 +92,42 @@ namespace wTerm {
 
             // The low two bits of block B are the segment address 0..3. Segment n fills
             // PS_temp[2n] and [2n+1], so all 8 characters are in place once segment 3 arrives.
-            num2 = (byte)(num2 & 3);
-            this.PS_temp[num2 * 2] = this.RDS_data[6];
-            this.PS_temp[(num2 * 2) + 1] = this.RDS_data[7];
+            segment = (byte)(segment & 3);
+            this.PS_temp[segment * 2] = this.RDS_data[6];
+            this.PS_temp[(segment * 2) + 1] = this.RDS_data[7];
             // Controls are updated only while Run is 1. Decoding state and logging carry on
             // regardless.
-            if ((num2 == 3) && (this.Run == 1))
+            if ((segment == 3) && (this.Run == 1))
             {
                 this.PS.Text = Encoding.ASCII.GetString(this.PS_temp);
             }
-            if (num2 == 3)
+            if (segment == 3)
             {
-                this.PS_string = Encoding.ASCII.GetString(this.PS_temp).ToString();
+                this.PS_string = Encoding.ASCII.GetString(this.PS_temp);
                 // AppendLine adds a line break after the trimmed name, so each logged record ends
                 // its own line even though Write is used below.
                 builder.AppendLine(this.PS_string.Trim(new char[] { ' ', '\r', '\n' }));
                 this.presentPS = now.ToString(this.TimeFormat) + builder.ToString();
-                // str2 is presentPS without its first 22 characters, padded at the end with '\0'
-                // to the same length. If presentPS is 22 characters or shorter, str2 is all '\0'.
-                char[] ch = this.presentPS.ToCharArray();
-                char[] chArray2 = new char[ch.Length];
-                for (int i = 0x16; i < ch.Length; i++)
+                // psWithoutTime is presentPS without its first 22 characters, padded at the end with
+                // '\0' to the same length. If presentPS is 22 characters or shorter, it is all '\0'.
+                char[] chars = this.presentPS.ToCharArray();
+                char[] withoutTime = new char[chars.Length];
+                for (int i = 22; i < chars.Length; i++)
                 {
-                    int index = i - 0x16;
-                    chArray2[index] = ch[i];
+                    int index = i - 22;
+                    withoutTime[index] = chars[i];
                 }
-                string str2 = new string(chArray2);
+                string psWithoutTime = new string(withoutTime);
 				if (this.PS_Log_Enabled) {
-					using (logFile = File.AppendText(str))
+					using (logFile = File.AppendText(path))
 	                {
-						// A name is logged only when str2 differs from the last logged one. This
-						// ignores the leading 22 characters, so the time prefix alone never causes
-						// a new record.
-						if ((str2 != this.lastPSstr) && (str2.Length > 24))
+						// A name is logged only when psWithoutTime differs from the last logged one.
+						// This ignores the leading 22 characters, so the time prefix alone never
+						// causes a new record.
+						if ((psWithoutTime != this.lastPSstr) && (psWithoutTime.Length > 24))
 						{
-							logFile.Write(this.presentPS.ToString());
-	                        this.lastPSstr = str2;
+							logFile.Write(this.presentPS);
+	                        this.lastPSstr = psWithoutTime;
 						}
 	                }
 				}
@@ -146,7 +146,7 @@ namespace wTerm {
             }
             // The decoder-info bit sent with segment 3 is the stereo flag. DI bits from other
             // segments are not shown.
-            if (num2 == 3)
+            if (segment == 3)
             {
                 if ((this.RDS_data[3] & 4) > 0)
                 {
@@ -182,38 +182,32 @@ namespace wTerm {
                     this.TA.Text = "OFF";
                 }
             }
-            num = this.RDS_data[4];
+            code = this.RDS_data[4];
             // Codes 224..249 in block C's high byte announce how many AFs follow (0..24). The
             // frequency in the low byte is kept in slot 0.
-            if ((num >= 0xe0) && (num <= 0xf9))
+            if ((code >= 224) && (code <= 249))
             {
-                this.AF_count = num - 0xe0;
-                int num3 = this.RDS_data[5];
-                if ((num3 > 0) && (num3 <= 0xcc))
+                this.AF_count = code - 224;
+                int firstCode = this.RDS_data[5];
+                if ((firstCode > 0) && (firstCode <= 204))
                 {
                     // Codes 1..204 map to (code + 875) / 10 MHz. For example, code 1 gives 87.6
                     // and code 204 gives 107.9. Other codes are not stored.
-                    decimal num4 = new decimal(num3 + 0x36b) / 10M;
-                    str = num4.ToString("00.0");
-                    this.af_array[0] = str;
+                    this.af_array[0] = (new decimal(firstCode + 875) / 10M).ToString("00.0");
                 }
             }
             else
             {
-                if ((num > 0) && (num <= 0xcc) && (this.AF_count > 0))
+                if ((code > 0) && (code <= 204) && (this.AF_count > 0))
                 {
-                    decimal num5 = new decimal(num + 0x36b) / 10M;
-                    str = num5.ToString("00.0");
                     // Frequencies that follow the header fill slots from AF_index upward, two per
                     // group at most.
-                    this.af_array[this.AF_index++] = str;
+                    this.af_array[this.AF_index++] = (new decimal(code + 875) / 10M).ToString("00.0");
                 }
-                num = this.RDS_data[5];
-                if ((num > 0) && (num <= 0xcc) && (this.AF_count > 0))
+                code = this.RDS_data[5];
+                if ((code > 0) && (code <= 204) && (this.AF_count > 0))
                 {
-                    decimal num6 = new decimal(num + 0x36b) / 10M;
-                    str = num6.ToString("00.0");
-                    this.af_array[this.AF_index++] = str;
+                    this.af_array[this.AF_index++] = (new decimal(code + 875) / 10M).ToString("00.0");
                 }
             }
             // AF_index restarts at 1, not 0, because slot 0 holds the frequency sent with the
@@ -226,12 +220,12 @@ namespace wTerm {
             // below depend on the array holding at least 25 entries.
             if (this.AF_count == 0)
             {
-                for (int j = 0; j < 0x19; j++)
+                for (int j = 0; j < 25; j++)
                 {
                     this.af_array[j] = "";
                 }
             }
-            TextBox[] objArray = new TextBox[] {
+            TextBox[] boxes = new TextBox[] {
         this.tbAF0, this.tbAF1, this.tbAF2, this.tbAF3, this.tbAF4, this.tbAF5, this.tbAF6, this.tbAF7, this.tbAF8, this.tbAF9,
         this.tbAF10, this.tbAF11, this.tbAF12, this.tbAF13, this.tbAF14, this.tbAF15, this.tbAF16, this.tbAF17, this.tbAF18, this.tbAF19,
         this.tbAF20, this.tbAF21, this.tbAF22, this.tbAF23, this.tbAF24
@@ -243,11 +237,11 @@ namespace wTerm {
                 // lowering the count leaves no stale entries.
                 for (int k = 0; k < this.AF_count; k++)
                 {
-                    objArray[k].Text = this.af_array[k].ToString();
+                    boxes[k].Text = this.af_array[k];
                 }
-                for (int m = this.AF_count; m < objArray.Length; m++)
+                for (int m = this.AF_count; m < boxes.Length; m++)
                 {
-                    objArray[m].Text = "";
+                    boxes[m].Text = "";
                 }
             }
         }
@@ -261,62 +255,62 @@ namespace wTerm {
         private void Group2A()
         {
 			int i, j;
-            byte upperBits = this.RDS_data[3];
+            byte offset = this.RDS_data[3];
             byte[] buffer = new byte[0x40];
-            string str;
+            string path;
             StringBuilder builderA = new StringBuilder();
             StringBuilder builderB = new StringBuilder();
             DateTime now = DateTime.Now;
 			StreamWriter logFile;
-            string str2;
-            string str3;
+            string textB;
+            string textA;
             if (this.RT_Log_File_Name_Changed)
             {
                 this.settings.RTpath = this.RT_RDS.FileName;
                 if (this.saperateLogsToolStripMenuItem.Checked)
                 {
-                    str = WithoutTxt(this.RT_RDS.FileName) + now.ToString(this.SaveTimeFormat) + ".txt";
+                    path = WithoutTxt(this.RT_RDS.FileName) + now.ToString(this.SaveTimeFormat) + ".txt";
                 }
                 else
                 {
-                    str = this.RT_RDS.FileName;
+                    path = this.RT_RDS.FileName;
                 }
             }
             else if (this.settings.RTpath.Length == 0)
             {
                 if (this.saperateLogsToolStripMenuItem.Checked)
                 {
-                    str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT" + now.ToString(this.SaveTimeFormat) + ".txt";
+                    path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT" + now.ToString(this.SaveTimeFormat) + ".txt";
                 }
                 else
                 {
-                    str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT.txt";
+                    path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT.txt";
                 }
             }
             else if (this.saperateLogsToolStripMenuItem.Checked)
             {
-                str = WithoutTxt(this.settings.RTpath) + now.ToString(this.SaveTimeFormat) + ".txt";
+                path = WithoutTxt(this.settings.RTpath) + now.ToString(this.SaveTimeFormat) + ".txt";
             }
             else
             {
-                str = this.settings.RTpath;
+                path = this.settings.RTpath;
             }
             if (this.RT_Log_Enabled)
             {
-                if (!Directory.Exists(Path.GetDirectoryName(str)))
+                if (!Directory.Exists(Path.GetDirectoryName(path)))
                 {
                     if (this.saperateLogsToolStripMenuItem.Checked)
                     {
-                        str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT" + now.ToString(this.SaveTimeFormat) + ".txt";
+                        path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT" + now.ToString(this.SaveTimeFormat) + ".txt";
                     }
                     else
                     {
-                        str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT.txt";
+                        path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\RT.txt";
                     }
                 }
-                if (!File.Exists(str))
+                if (!File.Exists(path))
                 {
-                    using (logFile = File.CreateText(str))
+                    using (logFile = File.CreateText(path))
                     {
                         logFile.WriteLine("DATE, TIME, RT");
                     }
@@ -329,16 +323,16 @@ namespace wTerm {
             buffer[3] = this.RDS_data[7];
             // The low four bits of block B give segment 0..15. Times 4 this is the offset 0..60
             // into RT_temp. For example, segment 14 starts at 56.
-            upperBits = (byte)(upperBits & 15);
-            upperBits = (byte)(upperBits * 4);
+            offset = (byte)(offset & 15);
+            offset = (byte)(offset * 4);
             for (i = 0; i < 4; i++)
             {
-                this.RT_temp[upperBits + i] = buffer[i];
+                this.RT_temp[offset + i] = buffer[i];
                 // A carriage return ends the text. Every byte after it, up to 63, is zeroed so
                 // leftovers of a longer earlier message do not show.
                 if (buffer[i] == 13)
                 {
-                    for (j = upperBits + i + 1; j < 0x40; j++)
+                    for (j = offset + i + 1; j < this.RT_temp.Length; j++)
                     {
                         this.RT_temp[j] = 0;
                     }
@@ -363,26 +357,26 @@ namespace wTerm {
             // text, so switching between them does not suppress a record.
             if ((this.RDS_data[3] & 0x10) > 0)
             {
-                str2 = null;
+                textB = null;
 				if (this.Run == 1) {
 					this.RadiotextAB_label.Text = "B";
 				}
                 // A message counts as complete when segment 15 (offset 60) arrives or any of the
                 // four new bytes is a carriage return.
-                if (((((upperBits == 60) || (this.RDS_data[4] == 13)) || ((this.RDS_data[5] == 13) || (this.RDS_data[6] == 13))) || (this.RDS_data[7] == 13)) && (this.RadioText_temp.ToString() != string.Empty))
+                if (((((offset == 60) || (this.RDS_data[4] == 13)) || ((this.RDS_data[5] == 13) || (this.RDS_data[6] == 13))) || (this.RDS_data[7] == 13)) && (this.RadioText_temp != string.Empty))
                 {
                     builderB.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n', '\0' }));
-                    str2 = builderB.ToString();
+                    textB = builderB.ToString();
                     // Nothing is logged while the first character of RT_temp is a space.
                     if (this.RT_Log_Enabled && (this.RT_temp[0] != 0x20)) {
-						using (logFile = File.AppendText(str))
+						using (logFile = File.AppendText(path))
 	                    {
 							// AppendLine adds the two-character Windows line break, so Length > 2
 							// skips a record that is only that break.
-							if ((str2 != this.lastRT_B) && (str2.Length > 2))
+							if ((textB != this.lastRT_B) && (textB.Length > 2))
 							{
-								logFile.Write(now.ToString(this.TimeFormat) + str2.ToString());
-								this.lastRT_B = str2;
+								logFile.Write(now.ToString(this.TimeFormat) + textB);
+								this.lastRT_B = textB;
 							}
 	                    }
 					}
@@ -390,24 +384,24 @@ namespace wTerm {
             }
             else
             {
-                str3 = null;
+                textA = null;
 				if (this.Run == 1){
 					this.RadiotextAB_label.Text = "A";
 				}
-                if ((((upperBits == 60) || (this.RDS_data[4] == 13)) || (this.RDS_data[5] == 13)) || ((this.RDS_data[6] == 13) || (this.RDS_data[7] == 13)))
+                if ((((offset == 60) || (this.RDS_data[4] == 13)) || (this.RDS_data[5] == 13)) || ((this.RDS_data[6] == 13) || (this.RDS_data[7] == 13)))
                 {
-                    if (this.RadioText_temp.ToString() != string.Empty)
+                    if (this.RadioText_temp != string.Empty)
                     {
                         builderA.AppendLine(this.RadioText_temp.Trim(new char[] { ' ', '\r', '\n', '\0' }));
-                        str3 = builderA.ToString();
+                        textA = builderA.ToString();
                         if (this.RT_Log_Enabled && (this.RT_temp[0] != 0x20))
                         {
-                            using (logFile = File.AppendText(str))
+                            using (logFile = File.AppendText(path))
                             {
-                                if ((str3 != this.lastRT_A) && (str3.Length > 2))
+                                if ((textA != this.lastRT_A) && (textA.Length > 2))
                                 {
-                                    logFile.Write(now.ToString(this.TimeFormat) + str3.ToString());
-                                    this.lastRT_A = str3;
+                                    logFile.Write(now.ToString(this.TimeFormat) + textA);
+                                    this.lastRT_A = textA;
                                 }
                             }
                         }
@@ -424,14 +418,14 @@ namespace wTerm {
         /// </summary>
         private void Group3A() {
 			
-            byte upperBits = this.RDS_data[3];
+            byte groupType = this.RDS_data[3];
             // Bits 4..1 of block B give the application group type 0..15. Bit 0 is not used.
-            upperBits = (byte)(upperBits & 30);
-            upperBits = (byte)(upperBits >> 1);
+            groupType = (byte)(groupType & 30);
+            groupType = (byte)(groupType >> 1);
 			
 			// Only types 5..9 and 11..13 are accepted. Type 10 and every other value leave
 			// AID_group and AID unchanged.
-			switch (upperBits)
+			switch (groupType)
             {
 				case (5):
 					{
@@ -474,13 +468,13 @@ namespace wTerm {
 						return;
 					}
 		    }
-            this.AID_group = upperBits;
+            this.AID_group = groupType;
 		    // The AID is block D taken as one 16-bit value. AID_group and AID are always updated
 		    // together.
-		    int lowBits = this.RDS_data[6];
-		    lowBits = lowBits << 8;
+		    int highByte = this.RDS_data[6];
+		    highByte = highByte << 8;
 		    this.AID = this.RDS_data[7];
-		    this.AID = this.AID | lowBits;
+		    this.AID = this.AID | highByte;
 		}
 		#endregion
 		
@@ -506,24 +500,24 @@ namespace wTerm {
             // Tag 1: the type is bits 2..0 of B joined with bits 15..13 of C (0..63). The start is
             // C bits 12..7, and the length field is C bits 6..1. For example, B=0 and C=0x250A
             // give type 1, start 10 and length field 5.
-            int A = ((B & 7) << 3) | ((C & 57344) >> 13);
-            int d1 = (C & 8064) >> 7;
-            int d2 = (C & 126) >> 1;
-            this.RTP_tag1[0] = A;
-            this.RTP_tag1[1] = d1;
-            this.RTP_tag1[2] = d2;
+            int type = ((B & 7) << 3) | ((C & 57344) >> 13);
+            int start = (C & 8064) >> 7;
+            int lengthField = (C & 126) >> 1;
+            this.RTP_tag1[0] = type;
+            this.RTP_tag1[1] = start;
+            this.RTP_tag1[2] = lengthField;
             if (this.Run == 1) {
                 this.Show_RTP1(this.RTP_tag1);
             }
 			
             // Tag 2: the type is bit 0 of C joined with bits 15..11 of D. The start is D bits
             // 10..5, and the length field is D bits 4..0, so only 0..31.
-            A = ((C & 1) << 5) | ((D & 63488) >> 11);
-            d1 = (D & 2016) >> 5;
-            d2 = D & 31;
-            this.RTP_tag2[0] = A;
-            this.RTP_tag2[1] = d1;
-            this.RTP_tag2[2] = d2;
+            type = ((C & 1) << 5) | ((D & 63488) >> 11);
+            start = (D & 2016) >> 5;
+            lengthField = D & 31;
+            this.RTP_tag2[0] = type;
+            this.RTP_tag2[1] = start;
+            this.RTP_tag2[2] = lengthField;
             if (this.Run == 1) {
                 this.Show_RTP2(this.RTP_tag2);
             }
@@ -534,15 +528,15 @@ namespace wTerm {
         /// RT_temp.
         /// </summary>
         private void Show_RTP1(int[] data) {
-            int num, num2, num3, num4;
+            int i, type, start, length;
             byte[] buffer = new byte[0x40];
-            num2 = data[0];
-            num3 = data[1];
+            type = data[0];
+            start = data[1];
             // The length field counts one less than the number of characters. Field 5 means 6
             // characters.
-            num4 = data[2] + 1;
+            length = data[2] + 1;
             // Maps the 6-bit content type to a fixed label. Types 0 and 54..58 show blanks.
-            switch (num2) {
+            switch (type) {
 				case (0):
 					{
 						this.RTPTag1_Type_Text.Text = "           ";
@@ -870,16 +864,16 @@ namespace wTerm {
 					}
             }
             // Type 0 leaves the previously shown tag text in place.
-            if (num2 == 0)
+            if (type == 0)
                 return;
             // Start plus length must stay within the 64 bytes of RT_temp. Otherwise the text is
             // not updated. For example, start 60 with 6 characters is rejected.
-            if ((num3 + num4) > 64)
+            if ((start + length) > this.RT_temp.Length)
                 return;
             // The rest of the 64-byte buffer stays zero, so the shown string ends in '\0'
             // characters.
-            for (num = 0; num < num4; num++) {
-                buffer[num] = this.RT_temp[num + num3];
+            for (i = 0; i < length; i++) {
+                buffer[i] = this.RT_temp[i + start];
             }
             this.RTPTag1_Text.Text = Encoding.ASCII.GetString(buffer).Replace('\r', ' ');
         }
@@ -888,12 +882,12 @@ namespace wTerm {
         /// Same as Show_RTP1 for tag 2. Its 5-bit length field allows at most 32 characters.
         /// </summary>
         private void Show_RTP2(int[] data) {
-            int num, num2, num3, num4;
+            int i, type, start, length;
             byte[] buffer = new byte[0x40];
-            num2 = data[0];
-            num3 = data[1];
-            num4 = data[2] + 1;
-            switch (num2) {
+            type = data[0];
+            start = data[1];
+            length = data[2] + 1;
+            switch (type) {
 				case (0):
 					{
 						this.RTPTag2_Type_Text.Text = "           ";
@@ -1220,12 +1214,12 @@ namespace wTerm {
 						break;
 					}
             }
-            if (num2 == 0)
+            if (type == 0)
                 return;
-            if ((num3 + num4) > 64)
+            if ((start + length) > this.RT_temp.Length)
                 return;
-            for (num = 0; num < num4; num++) {
-                buffer[num] = this.RT_temp[num + num3];
+            for (i = 0; i < length; i++) {
+                buffer[i] = this.RT_temp[i + start];
             }
             this.RTPTag2_Text.Text = Encoding.ASCII.GetString(buffer).Replace('\r', ' ');
         }
@@ -1237,93 +1231,93 @@ namespace wTerm {
         /// and the Modified Julian Day turned into a month/day/year date.
         /// </summary>
         private void Group4A() {
-            byte num, num2, num3, num4, num5;
+            byte month, day, hour, minute, bits;
             // The MJD is 17 bits: the two low bits of block B are its top bits and block C shifted
             // right by one supplies the rest.
-            int num6 = this.RDS_data[4];
-            num6 = (num6 << 8);
-            num6 |= this.RDS_data[5];
-            num6 = (num6 >> 1);
-            int num7 = this.RDS_data[3] & 3;
-            num7 = num7 << 15;
-            num6 = num6 | num7;
-            num6 = num6 & 262143;
-            // Block D bits 4..0 give the offset in half hours, and bit 5 is its sign. num7 is its
-            // whole hours, as shown, and num8 its size in minutes. For example, code 11 is 5:30.
-            num5 = this.RDS_data[7];
-            num5 = (byte)(num5 & 31);
-            num7 = num5 / 2;
-            int num8 = num5 * 30;
-            bool flag = false;
+            int mjd = this.RDS_data[4];
+            mjd = (mjd << 8);
+            mjd |= this.RDS_data[5];
+            mjd = (mjd >> 1);
+            int topBits = this.RDS_data[3] & 3;
+            topBits = topBits << 15;
+            mjd = mjd | topBits;
+            mjd = mjd & 262143;
+            // Block D bits 4..0 give the offset in half hours, and bit 5 is its sign. offsetHours is
+            // its whole hours, as shown, and offsetMinutes its size in minutes. For example, code 11
+            // is 5:30.
+            bits = this.RDS_data[7];
+            bits = (byte)(bits & 31);
+            int offsetHours = bits / 2;
+            int offsetMinutes = bits * 30;
+            bool negative = false;
             if ((this.RDS_data[7] & 32) > 0) {
-                num7 = num7 * -1;
-                flag = true;
+                offsetHours = offsetHours * -1;
+                negative = true;
             }
             // The minute is block D bits 11..6 (0..63).
-            num5 = this.RDS_data[7];
-            num5 = (byte)(num5 >> 6);
-            num4 = this.RDS_data[6];
-            num4 = (byte)(num4 << 2);
-            num4 = (byte)(num4 | num5);
-            num4 = (byte)(num4 & 63);
+            bits = this.RDS_data[7];
+            bits = (byte)(bits >> 6);
+            minute = this.RDS_data[6];
+            minute = (byte)(minute << 2);
+            minute = (byte)(minute | bits);
+            minute = (byte)(minute & 63);
             // The hour is block C bit 0 joined with block D bits 15..12 (0..31).
-            num5 = this.RDS_data[6];
-            num5 = (byte)(num5 >> 4);
-            num3 = this.RDS_data[5];
-            num3 = (byte)(num3 << 4);
-            num3 = (byte)(num3 | num5);
-            num3 = (byte)(num3 & 31);
-            // num9 is the time of day in minutes, UTC and then local.
-            int num9 = (num3 * 60) + num4;
+            bits = this.RDS_data[6];
+            bits = (byte)(bits >> 4);
+            hour = this.RDS_data[5];
+            hour = (byte)(hour << 4);
+            hour = (byte)(hour | bits);
+            hour = (byte)(hour & 31);
+            // minutes is the time of day, UTC and then local.
+            int minutes = (hour * 60) + minute;
             // With a negative offset larger than the UTC time, the time is moved into the previous
             // day and the day number is decremented.
-            if (flag) {
-                if ((num9 >= 0) && (num9 < num8)) {
-                    num9 = num9 + 1440;
-                    num6 = num6 - 1;
+            if (negative) {
+                if ((minutes >= 0) && (minutes < offsetMinutes)) {
+                    minutes = minutes + 1440;
+                    mjd = mjd - 1;
                 }
-                num9 -= num8;
+                minutes -= offsetMinutes;
             }
             else {
-                num9 += num8;
+                minutes += offsetMinutes;
             }
             // A time pushed past 23:59 wraps and advances the day number, so the date follows the
             // local time.
-            if (num9 >= 1440) {
-                num9 -= 1440;
-                num6++;
+            if (minutes >= 1440) {
+                minutes -= 1440;
+                mjd++;
             }
             if (this.Run == 1) {
                 // The hour is not zero-padded. The offset is shown in brackets, for example
                 // "(-05)".
-                this.TIME.Text = (num9 / 60) + ":" + (num9 % 60).ToString("00");
-                Label time = this.TIME;
-                time.Text = time.Text + "  (" + num7.ToString("00") + ")";
+                this.TIME.Text = (minutes / 60) + ":" + (minutes % 60).ToString("00");
+                this.TIME.Text += "  (" + offsetHours.ToString("00") + ")";
             }
-            // num10 is ten times (MJD + 2400000.5). num12 therefore always comes out as 10, so
-            // num11 ends as MJD + 2400001. For example, MJD 60000 gives 2460001.
-            long num10 = (num6 * 10) + 0x16e3605;
-            long num11 = num6 + 0x249f00;
-            int num12 = Convert.ToInt16((num10 - (num11 * 10L)) + 5L);
-            if (num12 >= 10) {
-                num12 -= 10;
-                num11 += 1L;
+            // jdTimesTen is ten times (MJD + 2400000.5). tenths therefore always comes out as 10,
+            // so julianDay ends as MJD + 2400001. For example, MJD 60000 gives 2460001.
+            long jdTimesTen = (mjd * 10) + 24000005;
+            long julianDay = mjd + 2400000;
+            int tenths = Convert.ToInt16((jdTimesTen - (julianDay * 10L)) + 5L);
+            if (tenths >= 10) {
+                tenths -= 10;
+                julianDay += 1L;
             }
-            // Integer arithmetic turns the day number into a Gregorian day (num2), month (num) and
-            // year (num15). Every division must stay integer division.
-            long num13 = num11 + 68569L;
-            long num14 = (4L * num13) / 146097L;
-            num13 = num13 - (((146097L * num14) + 3L) / 4L);
-            long num15 = (4000L * (num13 + 1L)) / 1461001L;
-            num13 = num13 - ((1461L * num15) / 4L) + 31L;
-            num = Convert.ToByte((80L * num13) / 2447L);
-            num2 = Convert.ToByte(num13 - ((2447 * num) / 80));
-            num13 = num / 11;
-            num = Convert.ToByte(num + 2 - 12L * num13);
-            num15 = 100L * (num14 - 49L) + num15 + num13;
+            // Integer arithmetic turns the day number into a Gregorian day, month and year. Every
+            // division must stay integer division.
+            long l = julianDay + 68569L;
+            long n = (4L * l) / 146097L;
+            l = l - (((146097L * n) + 3L) / 4L);
+            long year = (4000L * (l + 1L)) / 1461001L;
+            l = l - ((1461L * year) / 4L) + 31L;
+            month = Convert.ToByte((80L * l) / 2447L);
+            day = Convert.ToByte(l - ((2447 * month) / 80));
+            l = month / 11;
+            month = Convert.ToByte(month + 2 - 12L * l);
+            year = 100L * (n - 49L) + year + l;
             if (this.Run == 1) {
                 // The date is shown month first, with the year unpadded.
-                this.DATE.Text = num.ToString("00") + "/" + num2.ToString("00") + "/" + num15;
+                this.DATE.Text = month.ToString("00") + "/" + day.ToString("00") + "/" + year;
             }
         }
 		#endregion
@@ -1334,21 +1328,21 @@ namespace wTerm {
         /// B chooses the first or second half.
         /// </summary>
         private void Group10A() {
-            byte num;
-            byte upperBits = this.RDS_data[3];
-            upperBits = (byte)(upperBits & 1);
-            upperBits = (byte)(upperBits * 4);
+            byte i;
+            byte offset = this.RDS_data[3];
+            offset = (byte)(offset & 1);
+            offset = (byte)(offset * 4);
             // Control bytes below 0x20 become spaces in RDS_data itself, before they are copied
             // into PTYN.
-            for (num = 4; num < 8; num = (byte)(num + 1)) {
-                if (this.RDS_data[num] < 0x20) {
-                    this.RDS_data[num] = 0x20;
+            for (i = 4; i < 8; i++) {
+                if (this.RDS_data[i] < 0x20) {
+                    this.RDS_data[i] = 0x20;
                 }
             }
-            this.PTYN[upperBits] = this.RDS_data[4];
-            this.PTYN[upperBits + 1] = this.RDS_data[5];
-            this.PTYN[upperBits + 2] = this.RDS_data[6];
-            this.PTYN[upperBits + 3] = this.RDS_data[7];
+            this.PTYN[offset] = this.RDS_data[4];
+            this.PTYN[offset + 1] = this.RDS_data[5];
+            this.PTYN[offset + 2] = this.RDS_data[6];
+            this.PTYN[offset + 3] = this.RDS_data[7];
             if (this.Run == 1) {
                 this.PTYN_Text.Text = Encoding.ASCII.GetString(this.PTYN);
             }
