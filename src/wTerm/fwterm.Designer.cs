@@ -136,7 +136,7 @@ namespace wTerm
 			hd_album = new global::System.Windows.Forms.Label();
 			hd_genre_label = new global::System.Windows.Forms.Label();
 			hd_album_label = new global::System.Windows.Forms.Label();
-			hd_tirle_label = new global::System.Windows.Forms.Label();
+			hd_title_label = new global::System.Windows.Forms.Label();
 			hd_artist_label = new global::System.Windows.Forms.Label();
 			hd_pty_label = new global::System.Windows.Forms.Label();
 			hd_slogan_label = new global::System.Windows.Forms.Label();
@@ -1203,7 +1203,7 @@ namespace wTerm
 			tabPage3.Controls.Add(hd_album);
 			tabPage3.Controls.Add(hd_genre_label);
 			tabPage3.Controls.Add(hd_album_label);
-			tabPage3.Controls.Add(hd_tirle_label);
+			tabPage3.Controls.Add(hd_title_label);
 			tabPage3.Controls.Add(hd_artist_label);
 			tabPage3.Controls.Add(hd_pty_label);
 			tabPage3.Controls.Add(hd_slogan_label);
@@ -1251,13 +1251,13 @@ namespace wTerm
 			hd_album_label.Size = new global::System.Drawing.Size(63, 13);
 			hd_album_label.TabIndex = 159;
 			hd_album_label.Text = "HD ALBUM";
-			hd_tirle_label.AutoSize = true;
-			hd_tirle_label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
-			hd_tirle_label.Location = new System.Drawing.Point(12, 156);
-			hd_tirle_label.Name = "hd_tirle_label";
-			hd_tirle_label.Size = new global::System.Drawing.Size(56, 13);
-			hd_tirle_label.TabIndex = 158;
-			hd_tirle_label.Text = "HD TITLE";
+			hd_title_label.AutoSize = true;
+			hd_title_label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
+			hd_title_label.Location = new System.Drawing.Point(12, 156);
+			hd_title_label.Name = "hd_title_label";
+			hd_title_label.Size = new global::System.Drawing.Size(56, 13);
+			hd_title_label.TabIndex = 158;
+			hd_title_label.Text = "HD TITLE";
 			hd_artist_label.AutoSize = true;
 			hd_artist_label.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			hd_artist_label.Location = new System.Drawing.Point(12, 123);
@@ -1725,7 +1725,7 @@ namespace wTerm
 		private System.Windows.Forms.Label hd_album;
 		private System.Windows.Forms.Label hd_genre_label;
 		private System.Windows.Forms.Label hd_album_label;
-		private System.Windows.Forms.Label hd_tirle_label;
+		private System.Windows.Forms.Label hd_title_label;
 		private System.Windows.Forms.Label hd_artist_label;
 		private System.Windows.Forms.Label hd_pty_label;
 		private System.Windows.Forms.Label hd_slogan_label;
