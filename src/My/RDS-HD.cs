@@ -369,21 +369,21 @@ namespace wTerm
 
         private delegate void ShowReceivedDelegate(byte[] value, bool boot);
 
-        private delegate void ShowReceivedDelegates(string value);
+        private delegate void ShowReceivedHDDelegate(string value);
 
         private sealed class PortNumberParser
         {
             // Fields
-            public int num;
+            public int number;
 
             // Methods
             public int ParsePortNumber(string a)
             {
-                if (a.Length <= 3 || !int.TryParse(a.Substring(3), out num))
+                if (a.Length <= 3 || !int.TryParse(a.Substring(3), out number))
                 {
                     return 0;
                 }
-                return num;
+                return number;
             }
         }
     }

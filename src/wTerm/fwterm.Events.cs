@@ -63,8 +63,8 @@ namespace wTerm {
             }
             if ((pi >= 0x1000) && (pi <= 0x994F))
             {
-                int num = (pi >= 0x54A8) ? (pi - 0x54A8) : (pi - 0x1000);
-                return ((pi >= 0x54A8) ? "W" : "K") + (char)('A' + (num / 676)) + (char)('A' + ((num / 26) % 26)) + (char)('A' + (num % 26));
+                int index = (pi >= 0x54A8) ? (pi - 0x54A8) : (pi - 0x1000);
+                return ((pi >= 0x54A8) ? "W" : "K") + (char)('A' + (index / 676)) + (char)('A' + ((index / 26) % 26)) + (char)('A' + (index % 26));
             }
             if ((pi >= 0x9950) && (pi < 0x9950 + ThreeLetterCalls.Length))
             {
@@ -226,7 +226,7 @@ namespace wTerm {
                 }
                 else if (line.StartsWith("HD") && (line.IndexOf('=') > 0))
                 {
-                    this.BeginInvoke(new ShowReceivedDelegates(this.ShowReceivedHD), line);
+                    this.BeginInvoke(new ShowReceivedHDDelegate(this.ShowReceivedHD), line);
                 }
             }
         }
@@ -314,19 +314,19 @@ namespace wTerm {
             string field = value.Substring(0, index);
             string text = value.Substring(index + 1);
             Label[] labels = new Label[] { this.hd_name, this.hd_slogan, this.hd_pty, this.hd_artist, this.hd_title, this.hd_album, this.hd_genre };
-            int num = Array.IndexOf(new string[] { "HDNAME", "HDSLOGAN", "HDPTY", "HDARTIST", "HDTITLE", "HDALBUM", "HDGENRE" }, field);
-            if (num < 0)
+            int slot = Array.IndexOf(new string[] { "HDNAME", "HDSLOGAN", "HDPTY", "HDARTIST", "HDTITLE", "HDALBUM", "HDGENRE" }, field);
+            if (slot < 0)
             {
                 return;
             }
-            if (num == 2)
+            if (slot == 2)
             {
                 int pty;
-                text = (int.TryParse(text, out pty) && (pty >= 0) && (pty < 32)) ? RBDS_PTY[pty] : "";
+                text = (int.TryParse(text, out pty) && (pty >= 0) && (pty < RBDS_PTY.Length)) ? RBDS_PTY[pty] : "";
             }
             if (this.Run == 1)
             {
-                labels[num].Text = text;
+                labels[slot].Text = text;
             }
             string last;
             if (this.HD_last.TryGetValue(field, out last) && (last == text))
@@ -375,7 +375,7 @@ namespace wTerm {
             this.PI.Text = (this.PI_code < 0) ? "" : this.PI_code.ToString("X4");
             this.CallLetter.Text = ((this.PI_code < 0) || !this.settings.RBDS) ? "" : CallLetters(this.PI_code);
             StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < this.GroupCount.Length; i++)
             {
                 if (this.GroupCount[i] > 0)
                 {
@@ -394,7 +394,7 @@ namespace wTerm {
             Label[] marks = new Label[] {
                 this.Group0, this.Group1, this.Group2, this.Group3, this.Group4, this.Group5, this.Group6, this.Group7,
                 this.Group8, this.Group9, this.Group10, this.Group11, this.Group12, this.Group13, this.Group14, this.Group15 };
-            for (int j = 0; j < 16; j++)
+            for (int j = 0; j < marks.Length; j++)
             {
                 marks[j].BackColor = this.GroupSeen[j] ? Color.LightGreen : SystemColors.Control;
                 this.GroupSeen[j] = false;
