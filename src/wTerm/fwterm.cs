@@ -1356,124 +1356,124 @@ namespace wTerm {
 		/// </summary>
 		private bool FilterThisGroup(byte group)
         {
-            bool flag = false;
+            bool isChecked = false;
             switch (group)
             {
 				
                 case 0:
                     if (this.GroupFilter0.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
 				case 1:
                     if (this.GroupFilter1.Checked)
 					{
-						flag = true;
+						isChecked = true;
 					}
 					break;
 
 				case 2:
                     if (this.GroupFilter2.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 				
                 case 3:
                     if (this.GroupFilter3.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
                 case 4:
                     if (this.GroupFilter4.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
 				case 5:
                     if (this.GroupFilter5.Checked)
 					{
-						flag = true;
+						isChecked = true;
 					}
 					break;
 
 				case 6:
                     if (this.GroupFilter6.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 				
                 case 7:
                     if (this.GroupFilter7.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
                 case 8:
                     if (this.GroupFilter8.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
 				case 9:
                     if (this.GroupFilter9.Checked)
 					{
-						flag = true;
+						isChecked = true;
 					}
 					break;
 
 				case 10:
 					if (this.GroupFilter10.Checked)
 					{
-						flag = true;
+						isChecked = true;
 					}
 					break;
 				
                 case 11:
                     if (this.GroupFilter11.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
                 case 12:
                     if (this.GroupFilter12.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
 				case 13:
                     if (this.GroupFilter13.Checked)
 					{
-						flag = true;
+						isChecked = true;
 					}
 					break;
 
 				case 14:
 					if (this.GroupFilter14.Checked)
 					{
-						flag = true;
+						isChecked = true;
 					}
 					break;
 				
                 case 15:
                     if (this.GroupFilter15.Checked)
                     {
-                        flag = true;
+                        isChecked = true;
                     }
                     break;
 
             }
-            return flag;
+            return isChecked;
         }
 		#endregion
 		
